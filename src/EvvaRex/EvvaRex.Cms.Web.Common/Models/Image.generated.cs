@@ -39,12 +39,12 @@ namespace EvvaRex.Cms.Web.Common.Models
 		public new const PublishedItemType ModelItemType = PublishedItemType.Media;
 		[return: MaybeNull]
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
-		public static IPublishedContentType GetModelContentType(IPublishedSnapshotAccessor publishedSnapshotAccessor)
-			=> PublishedModelUtility.GetModelContentType(publishedSnapshotAccessor, ModelItemType, ModelTypeAlias);
+		public static IPublishedContentType GetModelContentType(IPublishedContentTypeCache contentTypeCache)
+			=> PublishedModelUtility.GetModelContentType(contentTypeCache, ModelItemType, ModelTypeAlias);
 		[return: MaybeNull]
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
-		public static IPublishedPropertyType GetModelPropertyType<TValue>(IPublishedSnapshotAccessor publishedSnapshotAccessor, Expression<Func<Image, TValue>> selector)
-			=> PublishedModelUtility.GetModelPropertyType(GetModelContentType(publishedSnapshotAccessor), selector);
+		public static IPublishedPropertyType GetModelPropertyType<TValue>(IPublishedContentTypeCache contentTypeCache, Expression<Func<Image, TValue>> selector)
+			=> PublishedModelUtility.GetModelPropertyType(GetModelContentType(contentTypeCache), selector);
 		#pragma warning restore 0109
 
 		private IPublishedValueFallback _publishedValueFallback;

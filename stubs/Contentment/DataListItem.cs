@@ -1,0 +1,7 @@
+// Stand-in for Contentment's DataListItem: one item of a Data List.
+namespace Umbraco.Community.Contentment.DataEditors
+{
+    public class DataListItem
+    {
+    }
+}
