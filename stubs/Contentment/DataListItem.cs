@@ -3,5 +3,8 @@ namespace Umbraco.Community.Contentment.DataEditors
 {
     public class DataListItem
     {
+        public string? Name { get; set; }
+
+        public string? Value { get; set; }
     }
 }

@@ -32,4 +32,26 @@ public class PageTests(SiteFixture site)
             site.ContentService.Delete(home);
         }
     }
+
+    [Fact]
+    public async Task Home_page_lists_its_slider_items_and_none_when_it_has_none()
+    {
+        var home = site.Publish("homePage", "Home", null, ("slidertTest", "[\"First slide\",\"Second slide\"]"));
+        try
+        {
+            var client = site.CreateClient();
+
+            var withItems = await client.GetStringAsync("/");
+            site.Publish(home, ("slidertTest", null));
+            var withNone = await client.GetStringAsync("/");
+
+            Assert.Contains("<li>First slide</li>", withItems);
+            Assert.Contains("<li>Second slide</li>", withItems);
+            Assert.DoesNotContain("<li>", withNone);
+        }
+        finally
+        {
+            site.ContentService.Delete(home);
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
@@ -40,8 +41,10 @@ public class SiteFixture : WebApplicationFactory<Program>
         return host;
     }
 
-    protected override void ConfigureWebHost(IWebHostBuilder builder) =>
-        builder.UseSetting("ConnectionStrings:umbracoDbDSN", $"Data Source={Path.Combine(_dataFolder, "Umbraco.sqlite.db")};Cache=Shared;Foreign Keys=True;Pooling=True");
+    /// <summary>A database and an imaging key of the test site's own, so that nothing is written into the site's files.</summary>
+    protected override void ConfigureWebHost(IWebHostBuilder builder) => builder
+        .UseSetting("ConnectionStrings:umbracoDbDSN", $"Data Source={Path.Combine(_dataFolder, "Umbraco.sqlite.db")};Cache=Shared;Foreign Keys=True;Pooling=True")
+        .UseSetting("Umbraco:CMS:Imaging:HMACSecretKey", Convert.ToBase64String(RandomNumberGenerator.GetBytes(64)));
 
     public override async ValueTask DisposeAsync()
     {
