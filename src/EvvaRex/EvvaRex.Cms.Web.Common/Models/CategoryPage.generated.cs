@@ -21,7 +21,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 {
 	/// <summary>Category page</summary>
 	[PublishedModel("categoryPage")]
-	public partial class CategoryPage : PublishedContentModel, ICategoryPageSettings, IPublishedElement
+	public partial class CategoryPage : PublishedContentModel, ICategoryPageSettings
 	{
 		// helpers
 #pragma warning disable 0109 // new is redundant

@@ -21,7 +21,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 {
 	/// <summary>Category Page Settings</summary>
 	[PublishedModel("categoryPageSettings")]
-	public partial class CategoryPageSettings : PublishedElementModel, ICategoryPageSettings, IPublishedElement
+	public partial class CategoryPageSettings : PublishedElementModel, ICategoryPageSettings
 	{
 		// helpers
 #pragma warning disable 0109 // new is redundant

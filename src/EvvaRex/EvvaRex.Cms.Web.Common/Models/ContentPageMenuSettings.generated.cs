@@ -21,7 +21,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 {
 	/// <summary>Content Page Menu Settings</summary>
 	[PublishedModel("contentPageMenuSettings")]
-	public partial class ContentPageMenuSettings : PublishedElementModel, IContentPageMenuSettings, IPublishedElement
+	public partial class ContentPageMenuSettings : PublishedElementModel, IContentPageMenuSettings
 	{
 		// helpers
 #pragma warning disable 0109 // new is redundant
