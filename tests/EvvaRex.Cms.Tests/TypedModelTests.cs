@@ -26,7 +26,7 @@ public class TypedModelTests(SiteFixture site)
                 Variants = [new VariantModel { Name = alias }],
                 Properties = values.Select(value => new PropertyValueModel { Alias = value.Alias, Value = value.Value }).ToArray(),
             },
-            [],
+            new HashSet<string>(),
             Constants.Security.SuperUserKey);
         Assert.True(created.Success, created.Status.ToString());
         return await Get<IPublishedElementCache>().GetByIdAsync(created.Result.Content!.Key);
