@@ -61,49 +61,49 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Background Color: The background color picked for this block. Set by the editor.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("backgroundColor")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string BackgroundColor => this.Value<string>(_publishedValueFallback, "backgroundColor");
 
 		///<summary>Background Image</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("backgroundImage")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual MediaWithCrops BackgroundImage => this.Value<MediaWithCrops>(_publishedValueFallback, "backgroundImage");
 
 		///<summary>CSS Class: Applied to this item only.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("cssClass")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string CssClass => this.Value<string>(_publishedValueFallback, "cssClass");
 
 		///<summary>CSS ID: Applied to this item only.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("cssId")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string CssId => this.Value<string>(_publishedValueFallback, "cssId");
 
 		///<summary>Gradient</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("gradient")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string Gradient => this.Value<string>(_publishedValueFallback, "gradient");
 
 		///<summary>Headline: The headline of the HTML block.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("headline")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string Headline => this.Value<string>(_publishedValueFallback, "headline");
 
 		///<summary>Link: The hyperlink attached to this block.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("hyperlink")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual global::Umbraco.Cms.Core.Models.Link Hyperlink => this.Value<global::Umbraco.Cms.Core.Models.Link>(_publishedValueFallback, "hyperlink");
 
 		///<summary>Link Text: The text in the hyperlink</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("linkText")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string LinkText => this.Value<string>(_publishedValueFallback, "linkText");
 
 		///<summary>Pseudo Image: Controls whther or not the image is displayed as an inline style.</summary>
@@ -114,7 +114,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Tagline: The tagline of the HTML block.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("tagline")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string Tagline => this.Value<string>(_publishedValueFallback, "tagline");
 	}
 }

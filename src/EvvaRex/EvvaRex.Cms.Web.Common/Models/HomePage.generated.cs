@@ -63,19 +63,19 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Main Nav: A list of publised pages to use for the Main Navigation.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("mainNavigationSelector")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual IEnumerable<IPublishedContent> MainNavigationSelector => this.Value<IEnumerable<IPublishedContent>>(_publishedValueFallback, "mainNavigationSelector");
 
 		///<summary>A list of images that can be used for the homepage slider</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("sliderImages")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string SliderImages => this.Value<string>(_publishedValueFallback, "sliderImages");
 
 		///<summary>Testing the slider within the block list</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("slidertTest")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual IEnumerable<DataListItem> SlidertTest => this.Value<IEnumerable<DataListItem>>(_publishedValueFallback, "slidertTest");
 	}
 }

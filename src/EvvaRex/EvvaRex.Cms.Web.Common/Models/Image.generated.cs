@@ -66,13 +66,13 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Type</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("umbracoExtension")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string UmbracoExtension => this.Value<string>(_publishedValueFallback, "umbracoExtension");
 
 		///<summary>Upload</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("umbracoFile")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual ImageCropperValue UmbracoFile => this.Value<ImageCropperValue>(_publishedValueFallback, "umbracoFile");
 
 		///<summary>Height</summary>

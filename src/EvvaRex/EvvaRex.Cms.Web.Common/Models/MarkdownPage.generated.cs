@@ -61,7 +61,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Markdown: The place where the markdown is added.</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("markdown")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual IHtmlEncodedString Markdown => this.Value<IHtmlEncodedString>(_publishedValueFallback, "markdown");
 	}
 }

@@ -60,7 +60,7 @@ namespace EvvaRex.Cms.Web.Common.Models
 		///<summary>Comments</summary>
 		[GeneratedCode("Umbraco.ModelsBuilder.Embedded", "13.2.2+79d241a")]
 		[ImplementPropertyType("umbracoMemberComments")]
-		[return: MaybeNull]
+		[MaybeNull]
 		public virtual string UmbracoMemberComments => this.Value<string>(_publishedValueFallback, "umbracoMemberComments");
 	}
 }
